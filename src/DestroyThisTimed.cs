@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DestroyThisTimed : MonoBehaviour {
+	
+	public float destroyTime;
+	
+	void Start () {
+	
+		Destroy(gameObject, destroyTime);	
+	}
+}

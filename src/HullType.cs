@@ -1,0 +1,4 @@
+public enum HullType {
+	FastHull = 0,
+	LegacyHull = 1
+}
