@@ -123,7 +123,7 @@ public class CleanTheMoon : MonoBehaviour {
 		texture.SetPixel ((int)pixelUV.x, (int)pixelUV.y, Color.black);
 		texture.Apply ();
 
-		int progress = ((int)pixelUV.x * (int)pixelUV.y);
+		int progress = (int)pixelUV.y * texture.width + (int)pixelUV.x;
 		PlayCleaningSounds ();
 		return progress;
 	}

@@ -77,8 +77,7 @@ public class DisolveTexture : MonoBehaviour {
 				
 				// fill testing
 				tgl.Apply ();
-				// Product of x and y, so cells in row or column 0 all map to index 0.
-				int id = ((int)pixelUV.x * (int)pixelUV.y);
+				int id = (int)pixelUV.y * tgl.width + (int)pixelUV.x;
 				if( !fillTable[id] )
 				{
 					fillTable[id] = true;

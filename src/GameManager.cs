@@ -235,7 +235,6 @@ public class GameManager : MonoBehaviour {
 	public static void LoadTrip () {
 		if(instance.nextMiniGame != null){
 			instance.StartCoroutine(instance.PreloadAsync());
-			instance.SetNextTrip();
 		} else {
 			Debug.LogError("Erreur de préchargement !/nLa référence vers le mini jeu suivant est nulle.");
 			Application.LoadLevel(MainScreen);
@@ -308,6 +307,7 @@ public class GameManager : MonoBehaviour {
 
 			currentGame.Lose();
 		}
+		instance.SetNextTrip();
 		ShowInterlude();
 	}
 

@@ -1,0 +1,29 @@
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>The tests' host: the example's scenes, a data folder of the tests' own, frames.</summary>
+public static class Play {
+	public const float Step = 1f / 30f;
+
+	static Play () {
+		Application.persistentDataPath = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId)).FullName;
+		Scenes.Register();
+	}
+
+	/// <summary>Loads the scene and runs the frames that build it and start its scripts.</summary>
+	public static void Load (string scene) {
+		Time.timeScale = 1f;
+		Input.mouseButton = false;
+		Input.touches = new Touch[0];
+		Input.keys.Clear();
+		AudioListener.pause = false;
+		Application.LoadLevel(scene);
+		Engine.Frame();
+		Engine.Frame();
+	}
+
+	public static void Run (float seconds) {
+		for (float t = 0f; t < seconds; t += Step) Engine.Frame();
+	}
+
+	public static T Find<T> () where T : Object { return Object.FindObjectOfType<T>(); }
+}
