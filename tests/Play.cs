@@ -25,5 +25,12 @@ public static class Play {
 		for (float t = 0f; t < seconds; t += Step) Engine.Frame();
 	}
 
+	/// <summary>Runs frames until done, at most max seconds; returns the seconds run.</summary>
+	public static float Until (Func<bool> done, float max = 30f) {
+		float t = 0f;
+		for (; !done() && t < max; t += Step) Engine.Frame();
+		return t;
+	}
+
 	public static T Find<T> () where T : Object { return Object.FindObjectOfType<T>(); }
 }
