@@ -38,15 +38,15 @@ namespace UnityEngine {
 			return Engine.Clone((GameObject)original, position, rotation);
 		}
 
-		public static Object FindObjectOfType (System.Type type) {
-			foreach (GameObject go in Engine.objects.ToArray())
-				if (go.activeInHierarchy)
-					foreach (Component c in go.components)
-						if (type.IsInstanceOfType(c)) return c;
-			return null;
-		}
+		public static Object FindObjectOfType (System.Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
 
 		public static T FindObjectOfType<T> () where T : Object { return (T)FindObjectOfType(typeof(T)); }
+
+		public static Object[] FindObjectsOfType (System.Type type) {
+			return Engine.objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components).Where(type.IsInstanceOfType).ToArray();
+		}
+
+		public static T[] FindObjectsOfType<T> () where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 	}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
