@@ -263,9 +263,11 @@ public static class Scenes {
 			box.transform.position = new Vector3(-100 + i * 100, 0, 0);
 			box.transform.localScale = new Vector3(60, 60, 60);
 			Add<Collider>(box);
-			Rigidbody body = Add<Rigidbody>(box);
-			body.isKinematic = true;
-			body.useGravity = false;
+			if (i != 1) {
+				Rigidbody body = Add<Rigidbody>(box);
+				body.isKinematic = true;
+				body.useGravity = false;
+			}
 			TweenPosition tween = Add<TweenPosition>(box);
 			tween.from = tween.to = box.transform.position;
 			tween.duration = 3f;
@@ -281,6 +283,11 @@ public static class Scenes {
 				joint.startRay = Child(box, "StartRay", 0, 40).transform;
 				joint.endRay = Child(box, "EndRay", 0, 100).transform;
 				joint.Mask = 1;
+				GameObject shelf = Root("Shelf");
+				shelf.transform.position = new Vector3(100, 70, 0);
+				shelf.transform.localScale = new Vector3(100, 10, 60);
+				Add<Collider>(shelf);
+				Add<Rigidbody>(shelf).isKinematic = true;
 			}
 		}
 		logic.TweenPositions = tweens.ToArray();

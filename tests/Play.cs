@@ -7,6 +7,9 @@ public static class Play {
 	static Play () {
 		Application.persistentDataPath = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId)).FullName;
 		Scenes.Register();
+		// The game's manager is first made on the main screen, which gives it all the mini-games.
+		Application.LoadLevel("MainScreen");
+		Engine.Frame();
 	}
 
 	/// <summary>Loads the scene and runs the frames that build it and start its scripts.</summary>
