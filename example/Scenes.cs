@@ -18,14 +18,19 @@ public static class Scenes {
 		Build("MiniGame_02", Bounce);
 		Build("MiniGame_03", CleanTheMoon);
 		Build("MiniGame_04", Cardboard);
-		Build("MiniGame_05", Vinyl);
+		Build("MiniGame_05", () => { Settings(true); VinylRoom(); });
 		Build("Galerie", Galerie);
 		Build("Credits", () => Root("Credits").AddComponent<CreditsManager>());
 		Build("LavaLamp", LavaLamp);
 	}
 
 	static void Build (string scene, System.Action build) {
-		Engine.scenes[scene] = () => {
+		Engine.scenes[scene] = Scene(build);
+	}
+
+	/// <summary>A scene builder: the roots that build makes wake once they are all made.</summary>
+	public static System.Action Scene (System.Action build) {
+		return () => {
 			roots = new List<GameObject>();
 			build();
 			foreach (GameObject root in roots) root.SetActive(true);
@@ -293,7 +298,8 @@ public static class Scenes {
 		logic.TweenPositions = tweens.ToArray();
 	}
 
-	static void Vinyl () {
+	/// <summary>The vinyl game's scene but its settings, which start the HUD.</summary>
+	public static void VinylRoom () {
 		GameObject vinyl = Engine.Prefab("Vinyl");
 		Add<Rigidbody>(vinyl);
 		OnVynilCollision sounds = Add<OnVynilCollision>(vinyl);
@@ -308,7 +314,6 @@ public static class Scenes {
 		GameObject explosion = Engine.Prefab("Explosion");
 		Add<ParticleSystem>(explosion);
 		Pool(vinyl, explosion);
-		Settings(true);
 		MainCamera();
 		Add<EasyTouch>(Root("EasyTouch"));
 		SwipeVynil swipe = Add<SwipeVynil>(Root("Thrower"));
