@@ -39,7 +39,7 @@ public static MultiplePooled instance;
 		
 		if(P1!=null)
 		{
-			for (int i = 0; i < P1.Pool.Count-1; i++)
+			for (int i = 0; i < P1.Pool.Count; i++)
 			{
             	if(!P1.Pool[i].activeInHierarchy)
                 return P1.Pool[i];

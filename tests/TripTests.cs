@@ -184,11 +184,13 @@ public class TripRoundTests {
 		root.SetActive(true);
 		MultiplePooled.AddPrefabToPool(cube, 1, PoolItem.PoolType.PoolGrow);
 		Engine.Frame();
-		GameObject a = MultiplePooled.GetPooledObject(ball, root.transform), b = MultiplePooled.GetPooledObject(ball, root.transform);
-		Assert.True(a.activeSelf && b.activeSelf && a != b);
-		Assert.Same(a, MultiplePooled.GetPooledObject(ball, root.transform));
-		GameObject c1 = MultiplePooled.GetPooledObject(cube, root.transform), c2 = MultiplePooled.GetPooledObject(cube, root.transform);
-		Assert.NotSame(c1, c2);
-		Assert.Equal(2, root.transform.FindChild("Cube").GetComponent<PoolItem>().Pool.Count);
+		GameObject[] balls = Enumerable.Range(0, 3).Select(i => MultiplePooled.GetPooledObject(ball, root.transform)).ToArray();
+		Assert.Equal(3, balls.Distinct().Count(b => b.activeSelf));
+		Assert.Same(balls[0], MultiplePooled.GetPooledObject(ball, root.transform));
+		Assert.Same(balls[1], MultiplePooled.GetPooledObject(ball, root.transform));
+		PoolItem cubes = root.transform.FindChild("Cube").GetComponent<PoolItem>();
+		Assert.Same(cubes.Pool[0], MultiplePooled.GetPooledObject(cube, root.transform));
+		Assert.NotSame(cubes.Pool[0], MultiplePooled.GetPooledObject(cube, root.transform));
+		Assert.Equal(2, cubes.Pool.Count);
 	}
 }
