@@ -3,8 +3,8 @@
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour {
-	public enum Style { Once, Loop, PingPong }
-	public enum Method { Linear, EaseIn, EaseOut, EaseInOut, BounceIn, BounceOut }
+	public enum Style { Once, PingPong }
+	public enum Method { Linear, EaseOut, BounceIn }
 
 	public Style style;
 	public Method method;
@@ -26,19 +26,15 @@ public abstract class UITweener : MonoBehaviour {
 		elapsed += ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
 		if (elapsed < delay) return;
 		float t = duration > 0f ? (elapsed - delay) / duration : 1f;
-		if (style == Style.Loop) t -= (int)t;
-		else if (style == Style.PingPong) t = 1f - Mathf.Abs(t % 2f - 1f);
+		if (style == Style.PingPong) t = 1f - Mathf.Abs(t % 2f - 1f);
 		OnUpdate(Ease(Mathf.Clamp01(t)));
 		if (style == Style.Once && t >= 1f) enabled = false;
 	}
 
 	float Ease (float t) {
 		switch (method) {
-			case Method.EaseIn: return 1f - Mathf.Cos(t * Mathf.PI / 2f);
 			case Method.EaseOut: return Mathf.Sin(t * Mathf.PI / 2f);
-			case Method.EaseInOut: return (1f - Mathf.Cos(t * Mathf.PI)) / 2f;
 			case Method.BounceIn: return 1f - Bounce(1f - t);
-			case Method.BounceOut: return Bounce(t);
 		}
 		return t;
 	}

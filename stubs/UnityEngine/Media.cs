@@ -139,7 +139,6 @@ namespace UnityEngine {
 
 	public class AnimationState {
 		public AnimationClip clip;
-		public string name;
 	}
 
 	public class Animation : Behaviour, IEnumerable {
@@ -147,7 +146,7 @@ namespace UnityEngine {
 		public AnimationClip clip;
 		public bool isPlaying;
 
-		public void AddClip (AnimationClip clip, string newName) { states.Add(new AnimationState { clip = clip, name = newName }); }
+		public void AddClip (AnimationClip clip, string newName) { states.Add(new AnimationState { clip = clip }); }
 		public int GetClipCount () { return states.Count; }
 		public bool Play () { isPlaying = clip != null; return isPlaying; }
 		public IEnumerator GetEnumerator () { return states.GetEnumerator(); }

@@ -16,7 +16,6 @@ namespace UnityEngine {
 		public Collider collider;
 		public Vector3 point;
 		public Vector2 textureCoord;
-		public float distance;
 	}
 
 	/// <summary>A box: the transform's scale around its position.</summary>
@@ -63,7 +62,6 @@ namespace UnityEngine {
 						Vector3 p = origin + direction * near;
 						hitInfo.collider = c;
 						hitInfo.point = p;
-						hitInfo.distance = (direction * near).magnitude;
 						hitInfo.textureCoord = new Vector2((p.x - center.x) / Mathf.Abs(size.x) + 0.5f, (p.y - center.y) / Mathf.Abs(size.y) + 0.5f);
 					}
 			return (object)hitInfo.collider != null;
@@ -111,7 +109,6 @@ namespace UnityEngine {
 		public ContactPoint[] contacts = new ContactPoint[0];
 		public Collider collider;
 		public GameObject gameObject;
-		public Transform transform { get { return gameObject.transform; } }
 	}
 
 	/// <summary>A 2D collision, made and sent by the host with SendMessage("OnCollisionEnter2D", …).</summary>
