@@ -7,6 +7,7 @@ using UnityEngine;
 /// </summary>
 public static class Program {
 	const int maxRounds = 20;
+	const float maxSeconds = 600f;
 
 	static string Stats () {
 		string[] scenes = GameManager.instance.scenes;
@@ -26,7 +27,7 @@ public static class Program {
 		int difficulty = 0, rounds = 0;
 		GameManager.instance.OnGameEnd += w => { win = w; difficulty = GameManager.GetDifficulty(); };
 		if (level == "MainScreen") Object.FindObjectOfType<MenuManager>().LoadGames();
-		while (!Engine.quit && rounds < maxRounds) {
+		while (!Engine.quit && rounds < maxRounds && Time.time < maxSeconds) {
 			Engine.Frame();
 			if (Application.loadedLevelName == level) continue;
 			if (level.StartsWith("MiniGame")) {
