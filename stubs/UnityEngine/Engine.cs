@@ -154,8 +154,9 @@ namespace UnityEngine {
 				if (o is GameObject || o is Transform) continue;
 				for (System.Type t = o.GetType(); t != typeof(Component); t = t.BaseType)
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-						Object value = f.GetValue(o) as Object;
-						Object[] array = f.GetValue(o) as Object[];
+						object field = f.GetValue(o);
+						Object value = field as Object;
+						Object[] array = field as Object[];
 						if ((object)value != null && map.ContainsKey(value)) f.SetValue(o, map[value]);
 						if (array != null && array.Any(a => (object)a != null && map.ContainsKey(a))) {
 							System.Array mapped = System.Array.CreateInstance(f.FieldType.GetElementType(), array.Length);

@@ -44,7 +44,7 @@ namespace UnityEngine {
 			float best = float.MaxValue;
 			foreach (GameObject go in Engine.objects)
 				if (go.activeInHierarchy && (layerMask & (1 << go.layer)) != 0)
-					foreach (Collider c in go.GetComponents<Collider>()) {
+					foreach (Collider c in go.GetComponents<Collider>().Where(c => c.enabled)) {
 						Vector3 center = go.transform.position, size = go.transform.localScale;
 						float near = 0f, far = maxT;
 						for (int i = 0; i < 3 && near <= far; i++) {
@@ -57,7 +57,7 @@ namespace UnityEngine {
 							near = System.Math.Max(near, System.Math.Min(t1, t2));
 							far = System.Math.Min(far, System.Math.Max(t1, t2));
 						}
-						if (!c.enabled || near > far || near >= best) continue;
+						if (near > far || near >= best) continue;
 						best = near;
 						Vector3 p = origin + direction * near;
 						hitInfo.collider = c;

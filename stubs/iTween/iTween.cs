@@ -23,12 +23,13 @@ public class iTween : MonoBehaviour {
 
 	void Update () {
 		elapsed += Time.deltaTime;
-		if (elapsed < Get("delay", 0f)) return;
-		float t = Mathf.Clamp01((elapsed - Get("delay", 0f)) / Get("time", 1f));
+		float delay = Get("delay", 0f), time = Get("time", 1f);
+		if (elapsed < delay) return;
+		float t = Mathf.Clamp01((elapsed - delay) / time);
 		if (args["easetype"] is EaseType && (EaseType)args["easetype"] == EaseType.easeInOutCubic)
 			t = t < 0.5f ? 4f * t * t * t : 1f - (2f - 2f * t) * (2f - 2f * t) * (2f - 2f * t) / 2f;
 		float from = Get("from", 0f);
 		gameObject.SendMessage((string)args["onupdate"], from + (Get("to", 1f) - from) * t, SendMessageOptions.DontRequireReceiver);
-		if (elapsed - Get("delay", 0f) >= Get("time", 1f)) Destroy(this);
+		if (elapsed - delay >= time) Destroy(this);
 	}
 }
