@@ -87,20 +87,25 @@ public class PaintTests {
 		});
 		Assert.Equal(2, CardboardLogic.ObjectToBreak);
 		Assert.Equal(250, GameManager.GetCurrentScore());
+		Play.Run(0.5f);
+		Click(100, 0);
+		Assert.Same(GameObject.Find("Shelf").rigidbody, GameObject.Find("Shelf").GetComponent<FixedJoint>().connectedBody);
+		// A piece ignores hits for its first half second, however long the box had stood.
+		GameObject piece = GameObject.Find("Box2"), feet = GameObject.Find("Feet");
+		Collision hit = new Collision { relativeVelocity = new Vector3(0, -3, 0), collider = GameObject.Find("Shelf").GetComponent<Collider>() };
+		hit.contacts = new[] { new ContactPoint { thisCollider = piece.GetComponent<Collider>(), otherCollider = hit.collider } };
+		piece.SendMessage("OnCollisionEnter", hit);
+		Engine.Frame();
+		Assert.True(piece && feet.GetComponent<Animator>());
+		Play.Run(0.5f);
+		piece.SendMessage("OnCollisionEnter", hit);
+		Engine.Frame();
+		Assert.False(piece);
+		Assert.Null(feet.GetComponent<Animator>());
+		Assert.Equal(10f, feet.rigidbody.mass);
 		Click(0, 0);
 		Assert.All(Object.FindObjectsOfType<PostSplitRigidBody>(), p => Assert.Equal(0.1f, p.rigidbody.drag));
 		Assert.Equal(2, Object.FindObjectsOfType<PostSplitRigidBody>().Length);
-		GameObject box = GameObject.Find("Box2"), feet = GameObject.Find("Feet");
-		Collision hit = new Collision { relativeVelocity = new Vector3(0, -2, 0), collider = feet.AddComponent<Collider>() };
-		hit.contacts = new[] { new ContactPoint { thisCollider = box.GetComponent<Collider>(), otherCollider = hit.collider } };
-		box.SendMessage("OnCollisionEnter", hit);
-		Assert.NotNull(box.GetComponent<PreSplitObjective>());
-		Play.Run(0.5f);
-		box.SendMessage("OnCollisionEnter", hit);
-		Engine.Frame();
-		Assert.Null(feet.GetComponent<Animator>());
-		Assert.Equal(10f, feet.rigidbody.mass);
-		Assert.Same(GameObject.Find("Shelf").rigidbody, GameObject.Find("Shelf").GetComponent<FixedJoint>().connectedBody);
 		Assert.Equal(1000, GameManager.GetCurrentScore());
 		Assert.True(Play.Find<GlobalUIManager>().winScreen.gameObject.activeSelf);
 	}

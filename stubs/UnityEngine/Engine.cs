@@ -26,7 +26,7 @@ namespace UnityEngine {
 		/// <summary>A prefab: an object outside the scene, whose scripts never run, to instantiate.</summary>
 		public static GameObject Prefab (string name) { return new GameObject(name, true); }
 
-		/// <summary>One frame of dt seconds: Start, FixedUpdate, Update, invokes, coroutines, destroys, loads.</summary>
+		/// <summary>One frame of dt seconds: Start, FixedUpdate, OnMouseDown, Update, invokes, coroutines, destroys, loads.</summary>
 		public static void Frame (float dt = 1f / 30f) {
 			Time.frameCount++;
 			Time.unscaledDeltaTime = dt;
@@ -38,6 +38,9 @@ namespace UnityEngine {
 			foreach (MonoBehaviour mb in all)
 				if (Runs(mb) && !mb.started) { mb.started = true; Call(mb, "Start"); }
 			foreach (MonoBehaviour mb in all) if (Runs(mb) && mb.started) Call(mb, "FixedUpdate");
+			RaycastHit hit;
+			if (Input.GetMouseButtonDown(0) && Camera.main != null && Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit))
+				hit.collider.SendMessage("OnMouseDown", null, SendMessageOptions.DontRequireReceiver);
 			foreach (MonoBehaviour mb in all) if (Runs(mb) && mb.started) Call(mb, "Update");
 			foreach (Invocation i in invokes.ToArray()) {
 				while (invokes.Contains(i) && i.time <= Time.time) {
@@ -143,7 +146,7 @@ namespace UnityEngine {
 			obj.destroyed = true;
 		}
 
-		/// <summary>Instantiate: copies the object with its children and components; references to the
+		/// <summary>Instantiate: copies the object with its children and components (a game script, as Serialized); references to the
 		/// original's own objects point at the copy's.</summary>
 		internal static GameObject Clone (GameObject original, Vector3? position, Quaternion? rotation) {
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
@@ -185,7 +188,7 @@ namespace UnityEngine {
 			map[original.transform] = g.transform;
 			foreach (Component c in original.components) {
 				if (c is Transform) continue;
-				Component copy = (Component)c.ShallowCopy();
+				Component copy = c.GetType().Assembly == typeof(Engine).Assembly ? (Component)c.ShallowCopy() : Serialized((MonoBehaviour)c);
 				copy.gameObject = g;
 				MonoBehaviour mb = copy as MonoBehaviour;
 				if (mb != null) mb.awoken = mb.started = false;
@@ -194,6 +197,17 @@ namespace UnityEngine {
 			}
 			foreach (Transform child in original.transform.children) CloneTree(child.gameObject, g.transform, map);
 			return g;
+		}
+
+		/// <summary>A game script's copy as Unity makes it: a new instance with the original's enabled state
+		/// and its serialized fields, the public ones but [NonSerialized].</summary>
+		static MonoBehaviour Serialized (MonoBehaviour original) {
+			MonoBehaviour copy = (MonoBehaviour)System.Activator.CreateInstance(original.GetType(), true);
+			copy.enabled = original.enabled;
+			for (System.Type t = original.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+					if ((f.Attributes & FieldAttributes.NotSerialized) == 0) f.SetValue(copy, f.GetValue(original));
+			return copy;
 		}
 	}
 
