@@ -63,21 +63,13 @@ public class PaintTests {
 		Assert.Equal(2, Object.FindObjectsOfType<Transform>().Count(t => t.name == "BoobExplosion" && t.parent.name == "BoobExplosion"));
 	}
 
-	static void Click (float x, float y) {
-		Input.mousePosition = new Vector3(x, y, 0);
-		Input.mouseButton = true;
-		Engine.Frame();
-		Input.mouseButton = false;
-		Engine.Frame();
-	}
-
 	[Fact]
 	public void CardboardBoxesBreakForPointsUntilTheLastOneWins () {
 		Load("MiniGame_04", 2);
 		Assert.Equal(8f, GameManager.GetMiniGameDuration("MiniGame_04"));
 		Assert.Equal(3, CardboardLogic.ObjectToBreak);
 		Assert.All(Play.Find<CardboardLogic>().TweenPositions, t => Assert.Equal(2f, t.duration));
-		Click(-100, 0);
+		Play.Click(-100, 0);
 		GameObject[] pieces = Object.FindObjectsOfType<ShatterTool>().Select(t => t.gameObject).Where(g => g.name == "Box0").ToArray();
 		Assert.Equal(2, pieces.Length);
 		Assert.All(pieces, p => {
@@ -88,7 +80,7 @@ public class PaintTests {
 		Assert.Equal(2, CardboardLogic.ObjectToBreak);
 		Assert.Equal(250, GameManager.GetCurrentScore());
 		Play.Run(0.5f);
-		Click(100, 0);
+		Play.Click(100, 0);
 		Assert.Same(GameObject.Find("Shelf").rigidbody, GameObject.Find("Shelf").GetComponent<FixedJoint>().connectedBody);
 		// A piece ignores hits for its first half second, however long the box had stood.
 		GameObject piece = GameObject.Find("Box2"), feet = GameObject.Find("Feet");
@@ -103,7 +95,7 @@ public class PaintTests {
 		Assert.False(piece);
 		Assert.Null(feet.GetComponent<Animator>());
 		Assert.Equal(10f, feet.rigidbody.mass);
-		Click(0, 0);
+		Play.Click(0, 0);
 		Assert.All(Object.FindObjectsOfType<PostSplitRigidBody>(), p => Assert.Equal(0.1f, p.rigidbody.drag));
 		Assert.Equal(2, Object.FindObjectsOfType<PostSplitRigidBody>().Length);
 		Assert.Equal(1000, GameManager.GetCurrentScore());

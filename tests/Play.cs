@@ -24,6 +24,15 @@ public static class Play {
 		Engine.Frame();
 	}
 
+	/// <summary>Presses the mouse at the screen point for a frame, then releases it for one.</summary>
+	public static void Click (float x, float y) {
+		Input.mousePosition = new Vector3(x, y, 0);
+		Input.mouseButton = true;
+		Engine.Frame();
+		Input.mouseButton = false;
+		Engine.Frame();
+	}
+
 	public static void Run (float seconds) {
 		for (float t = 0f; t < seconds; t += Step) Engine.Frame();
 	}

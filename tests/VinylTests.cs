@@ -103,22 +103,15 @@ public class VinylTests {
 		Room();
 		PopupBonus bonus = Made<PopupBonus>("Bonus", b => b.ExplosionPrefab = explosion);
 		PopupBonusTouch touch = Made<PopupBonusTouch>("Touch", b => { b.ExplosionPrefab = explosion; b.Points = 100; b.gameObject.AddComponent<Collider>(); });
-		Action<float> press = x => {
-			Input.mousePosition = new Vector3(x, 5, 0);
-			Input.mouseButton = true;
-			Engine.Frame();
-			Input.mouseButton = false;
-			Engine.Frame();
-		};
 		Time.timeScale = 0f;
 		bonus.Explode();
-		press(5);
+		Play.Click(5, 5);
 		Assert.True(bonus.gameObject.activeSelf && touch.gameObject.activeSelf);
 		Time.timeScale = 1f;
-		press(50);
+		Play.Click(50, 5);
 		Assert.True(touch.gameObject.activeSelf);
 		bonus.Explode();
-		press(5);
+		Play.Click(5, 5);
 		Assert.False(bonus.gameObject.activeSelf || touch.gameObject.activeSelf);
 		Assert.Equal(600, GameManager.GetCurrentScore());
 		Assert.Equal(2, Object.FindObjectsOfType<ParticleSystem>().Count(p => p.transform.position == new Vector3(5, 5, 0)));
