@@ -117,8 +117,8 @@ public class CleanTheMoon : MonoBehaviour {
 	// enable pixel ; call 4 time per pixel
 	public int Reveal(Vector2 pixelUV)
 	{
-		pixelUV.x *= texture.width;
-		pixelUV.y *= texture.height;
+		pixelUV.x = Mathf.Min(pixelUV.x * texture.width, texture.width - 1);
+		pixelUV.y = Mathf.Min(pixelUV.y * texture.height, texture.height - 1);
 
 		texture.SetPixel ((int)pixelUV.x, (int)pixelUV.y, Color.black);
 		texture.Apply ();

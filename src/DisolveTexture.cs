@@ -70,8 +70,8 @@ public class DisolveTexture : MonoBehaviour {
 				//Get the texture coordinate and multiply it by the textures width
 				Vector2 pixelUV = hit.textureCoord;
 				
-				pixelUV.x *= tgl.width;
-				pixelUV.y *= tgl.height;
+				pixelUV.x = Mathf.Min(pixelUV.x * tgl.width, tgl.width - 1);
+				pixelUV.y = Mathf.Min(pixelUV.y * tgl.height, tgl.height - 1);
 
 				tgl.SetPixel ((int)pixelUV.x, (int)pixelUV.y, Color.black);
 				

@@ -64,11 +64,14 @@ public class DrawStencilOnTexture : MonoBehaviour {
 		// and set our render target to be the stencil that we are (well, that we were) "editing"
 		RenderTexture.active = temporaryStencilRenderTexture;
 
-		// now draw the brush into the temporary render target
+		// now draw the brush into the temporary render target, in its pixels from the bottom-left
+		GL.PushMatrix();
+		GL.LoadPixelMatrix(0, stencilWidth, 0, stencilHeight);
 		float brushSizePixelsHalf = brushSizePixels / 2f;
 		// The brush rect is centred on the touch point; a size of 256 places it 128 pixels either
 		// side.
 		Graphics.DrawTexture(new Rect(brushPosition.x - brushSizePixelsHalf, brushPosition.y - brushSizePixelsHalf, brushSizePixels, brushSizePixels), brush);
+		GL.PopMatrix();
 
 		// REMEMBER THAT (0,0) IS BOTTOM-LEFT - remember, (0,0) is not the top-left - it's the bottom-left.
 

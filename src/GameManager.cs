@@ -71,7 +71,7 @@ public class GameManager : MonoBehaviour {
 	private static bool applicationIsQuitting = false;
 	
     public void OnDestroy () {
-       applicationIsQuitting = true;
+       if (this == _instance) applicationIsQuitting = true;
     }
 	
 	public static GameManager instance 
@@ -108,6 +108,7 @@ public class GameManager : MonoBehaviour {
 		else if(this != _instance)
 		{
 			Destroy(gameObject);
+			return;
 		}
 		
         if (Application.loadedLevelName != MainScreen) {
@@ -173,7 +174,7 @@ public class GameManager : MonoBehaviour {
 		string filePath = Application.persistentDataPath + "/" + dataFileName;
 		if (File.Exists(filePath)) {
 			BinaryFormatter binaryFormatter = new BinaryFormatter ();
-			FileStream file = File.Open (filePath, FileMode.Open);
+			using FileStream file = File.Open (filePath, FileMode.Open);
 			GameData data = binaryFormatter.Deserialize (file) as GameData;
 			
 			bestScore = data.bestScore;
@@ -512,7 +513,7 @@ public class GameManager : MonoBehaviour {
 		}
 		
 		if(instance.reward.TryGetValue(key.ToLower(), out val)){
-			instance.reward[key.ToLower()] = false;
+			instance.reward[key.ToLower()] = val;
 			//C'est déjà dans la liste, on ne fait rien
 		}else{
             Debug.Log("Unlocked reward : " + key);

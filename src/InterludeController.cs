@@ -113,9 +113,9 @@ public class InterludeController : MonoBehaviour {
 																"easetype", iTween.EaseType.linear, 
 																"onupdate", "SlideScore"));	
 				
-				// One pearl per 1/54 of progress, so 0.35 gives 18. With -1 the counter steps past
-				// zero and the repeat is never cancelled.
-				pearlCounter = (delta>=1.0f || delta <=0.0f) ? -1 : (int) (delta * maxPearl);
+				// One pearl per 1/54 of progress and at least one, so 0.35 gives 18. With -1 the
+				// counter steps past zero and the repeat is never cancelled.
+				pearlCounter = (delta>=1.0f || delta <=0.0f) ? -1 : Mathf.Max(1, (int) (delta * maxPearl));
 				
 				InvokeRepeating("SpawnPearl", spawnDelay, repeatRate);
 			}			

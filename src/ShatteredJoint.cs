@@ -66,11 +66,11 @@ public class ShatteredJoint : MonoBehaviour
 		RaycastHit hit;
 		
 		// After splitting, the first collider on Mask between the two ray points receives a
-		// FixedJoint.
+		// FixedJoint to the feet.
 		if(Physics.Linecast(startRay.position, endRay.position, out hit, Mask))
 		{
 			FixedJoint fj = hit.collider.gameObject.AddComponent<FixedJoint>();
-			fj.connectedBody = hit.collider.rigidbody;	
+			fj.connectedBody = feet.rigidbody;	
 		}
 	}
 }

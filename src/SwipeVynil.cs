@@ -62,6 +62,7 @@ public class SwipeVynil : MonoBehaviour
 		if(GameManager.instance)
 		{
 			GameManager.instance.OnGameStart -=  GameStart;
+			GameManager.instance.OnGameEnd -=  GameEnd;
 		}	
 		
 	}

@@ -51,9 +51,8 @@ public class controlFlyGame : MonoBehaviour {
 		}
 		else
 		{
-			// touchCount>0 fires on every frame a finger is down, while the mouse fires only on
-			// the press frame.
-			if(Input.touchCount>0|| Input.GetMouseButtonDown(0))
+			// A touch flaps on the frame it begins, as the mouse does on the press frame.
+			if((Input.touchCount>0 && Input.touches[0].phase == TouchPhase.Began)|| Input.GetMouseButtonDown(0))
 			{
 				// Velocity is cleared before each impulse, so every flap gives the same lift
 				// whatever the falling speed.

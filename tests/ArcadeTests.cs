@@ -40,6 +40,15 @@ public class ArcadeTests {
 		Assert.Equal("impulse", player.GetComponent<Animator>().trigger);
 		Assert.True(player.GetComponentInChildren<ParticleSystem>().isPlaying);
 		Assert.Single(player.GetComponents<AudioSource>(), a => a.isPlaying && a.clip.name.StartsWith("Flap"));
+		// A touch flaps once, on the frame it begins.
+		body.velocity = new Vector2(0, -3);
+		Input.touches = new[] { new Touch { phase = TouchPhase.Began } };
+		Engine.Frame();
+		Assert.Equal(new Vector2(0, 5), body.velocity);
+		body.velocity = new Vector2(0, -3);
+		Input.touches[0].phase = TouchPhase.Stationary;
+		Engine.Frame();
+		Assert.Equal(new Vector2(0, -3), body.velocity);
 	}
 
 	[Fact]

@@ -7,7 +7,7 @@ public class PaintTests {
 	}
 
 	/// <summary>Holds the mouse for a frame over the pixel of a size-wide square of world units.</summary>
-	static void Press (int x, int y, int pixels, float size) {
+	static void Press (float x, float y, int pixels, float size) {
 		Input.mousePosition = new Vector3(((x + 0.5f) / pixels - 0.5f) * size, ((y + 0.5f) / pixels - 0.5f) * size, 0);
 		Input.mouseButton = true;
 		Engine.Frame();
@@ -38,7 +38,9 @@ public class PaintTests {
 		Press(0, 5, 37, 200);
 		Press(5, 0, 37, 200);
 		Press(0, 0, 37, 200);
-		Assert.Equal((cells - 30f) / cells, moon.Progress.value, 5);
+		Press(36.5f, 36.5f, 37, 200);
+		Assert.Equal(Color.black, texture.GetPixel(36, 35));
+		Assert.Equal((cells - 40f) / cells, moon.Progress.value, 5);
 		Time.timeScale = 0f;
 		Press(9, 9, 37, 200);
 		Assert.Equal(Color.white, texture.GetPixel(9, 9));
@@ -81,7 +83,6 @@ public class PaintTests {
 		Assert.Equal(250, GameManager.GetCurrentScore());
 		Play.Run(0.5f);
 		Play.Click(100, 0);
-		Assert.Same(GameObject.Find("Shelf").rigidbody, GameObject.Find("Shelf").GetComponent<FixedJoint>().connectedBody);
 		// A piece ignores hits for its first half second, however long the box had stood.
 		GameObject piece = GameObject.Find("Box2"), feet = GameObject.Find("Feet");
 		Collision hit = new Collision { relativeVelocity = new Vector3(0, -3, 0), collider = GameObject.Find("Shelf").GetComponent<Collider>() };
@@ -95,6 +96,7 @@ public class PaintTests {
 		Assert.False(piece);
 		Assert.Null(feet.GetComponent<Animator>());
 		Assert.Equal(10f, feet.rigidbody.mass);
+		Assert.Same(feet.rigidbody, GameObject.Find("Shelf").GetComponents<FixedJoint>().Last().connectedBody);
 		Play.Click(0, 0);
 		Assert.All(Object.FindObjectsOfType<PostSplitRigidBody>(), p => Assert.Equal(0.1f, p.rigidbody.drag));
 		Assert.Equal(2, Object.FindObjectsOfType<PostSplitRigidBody>().Length);
@@ -125,9 +127,11 @@ public class PaintTests {
 		Press(0, 5, 32, 64);
 		Press(0, 5, 32, 64);
 		Press(5, 0, 32, 64);
+		Press(31.5f, 31.5f, 32, 64);
 		Assert.Equal(Color.black, texture.GetPixel(5, 0));
+		Assert.Equal(Color.black, texture.GetPixel(31, 31));
 		Assert.Equal(Color.white, texture.GetPixel(5, 5));
-		Assert.Equal((1024f - 14f) / 1024f, disolve.Progress.value, 5);
+		Assert.Equal((1024f - 21f) / 1024f, disolve.Progress.value, 5);
 	}
 
 	static Texture2D Filled (int size, Color color) {
@@ -153,11 +157,12 @@ public class PaintTests {
 		Texture2D main = Filled(512, Color.white);
 		DrawStencilOnTexture draw = Quad<DrawStencilOnTexture>(512, d => { d.mainTexture = main; d.brushTexture = Filled(2, Color.blue); });
 		Engine.Frame();
-		Press(256, 256, 512, 512);
+		Press(256, 150, 512, 512);
 		Texture2D copy = (Texture2D)draw.renderer.material.GetTexture("_MainTex");
-		Assert.Equal(Color.blue, copy.GetPixel(256, 256));
-		Assert.Equal(Color.blue, copy.GetPixel(129, 383));
-		Assert.Equal(Color.white, copy.GetPixel(100, 256));
-		Assert.Equal(Color.white, main.GetPixel(256, 256));
+		Assert.Equal(Color.blue, copy.GetPixel(256, 150));
+		Assert.Equal(Color.blue, copy.GetPixel(129, 30));
+		Assert.Equal(Color.white, copy.GetPixel(100, 150));
+		Assert.Equal(Color.white, copy.GetPixel(256, 300));
+		Assert.Equal(Color.white, main.GetPixel(256, 150));
 	}
 }

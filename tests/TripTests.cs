@@ -60,6 +60,12 @@ public class TripRoundTests {
 		Assert.Equal(rise, played.Take(rise).Distinct().Count());
 		Assert.Equal(5 - rise, played.Skip(rise).Distinct().Count());
 		Assert.NotEqual(played[rise - 1], played[rise]);
+		// A scene with a manager of its own keeps the running one and its score.
+		GameManager.AddToCurrentScore(100);
+		double score = GameManager.GetCurrentScore();
+		Engine.scenes["OwnManager"] = Scenes.Scene(() => Scenes.Root("GameManager").AddComponent<GameManager>());
+		Play.Load("OwnManager");
+		Assert.Equal(score, GameManager.GetCurrentScore());
 	}
 
 	[Fact]
@@ -168,6 +174,13 @@ public class TripRoundTests {
 		Assert.True(GameObject.Find("LavaLampReward") && GameObject.Find("MovieReward"));
 		Play.Load("Galerie");
 		Assert.True(GameObject.Find("Reward2") && !GameObject.Find("Reward3"));
+		// Just past a reward step, one pearl pours.
+		NewSession();
+		GameManager.AddToCurrentScore(10100);
+		GameManager.SetLife(0);
+		Play.Load("Interlude");
+		Play.Run(3f);
+		Assert.Equal(1, pearls());
 	}
 
 	[Fact]

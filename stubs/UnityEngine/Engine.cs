@@ -26,7 +26,7 @@ namespace UnityEngine {
 		/// <summary>A prefab: an object outside the scene, whose scripts never run, to instantiate.</summary>
 		public static GameObject Prefab (string name) { return new GameObject(name, true); }
 
-		/// <summary>One frame of dt seconds: Start, FixedUpdate, OnMouseDown, Update, invokes, coroutines, destroys, loads.</summary>
+		/// <summary>One frame of dt seconds: Start, FixedUpdate, OnMouseDown, Update, invokes, coroutines, loads, destroys.</summary>
 		public static void Frame (float dt = 1f / 30f) {
 			Time.frameCount++;
 			Time.unscaledDeltaTime = dt;
@@ -56,8 +56,6 @@ namespace UnityEngine {
 				bool ready = op != null ? op.isDone : wait is WaitForSeconds ? Time.time >= co.until : co.frame < Time.frameCount;
 				if (ready && !Step(co)) coroutines.Remove(co);
 			}
-			foreach (KeyValuePair<Object, float> d in destroys.ToArray())
-				if (d.Value <= Time.time) { destroys.Remove(d); DestroyNow(d.Key); }
 			while (loads.Count > 0) {
 				AsyncOperation op = loads.FirstOrDefault(l => l.allowSceneActivation);
 				if (op == null) break;
@@ -71,6 +69,9 @@ namespace UnityEngine {
 				op.isDone = true;
 				op.progress = 1f;
 			}
+			// After the loads, so that what a new scene's Awake destroys is gone before its Start.
+			foreach (KeyValuePair<Object, float> d in destroys.ToArray())
+				if (d.Value <= Time.time) { destroys.Remove(d); DestroyNow(d.Key); }
 		}
 
 		internal static AsyncOperation Load (string level, bool additive) {

@@ -121,9 +121,11 @@ namespace UnityEngine {
 					dest.pixels[y * dest.width + x] = source.Sample((x + 0.5f) / dest.width, (y + 0.5f) / dest.height);
 		}
 
-		/// <summary>Draws the texture scaled into the rect of RenderTexture.active, blending by alpha.</summary>
-		public static void DrawTexture (Rect screenRect, Texture texture) {
+		/// <summary>Draws the texture scaled into the rect, given in GL's matrix, of RenderTexture.active, blending by alpha.</summary>
+		public static void DrawTexture (Rect rect, Texture texture) {
 			RenderTexture dest = RenderTexture.active;
+			Rect m = GL.matrix;
+			Rect screenRect = new Rect((rect.x - m.x) * dest.width / m.width, (rect.y - m.y) * dest.height / m.height, rect.width * dest.width / m.width, rect.height * dest.height / m.height);
 			for (int y = System.Math.Max(0, (int)screenRect.y); y < System.Math.Min(dest.height, (int)(screenRect.y + screenRect.height)); y++)
 				for (int x = System.Math.Max(0, (int)screenRect.x); x < System.Math.Min(dest.width, (int)(screenRect.x + screenRect.width)); x++) {
 					Color c = texture.Sample((x - screenRect.x) / screenRect.width, (y - screenRect.y) / screenRect.height);
@@ -131,6 +133,15 @@ namespace UnityEngine {
 					dest.pixels[i] = Color.Lerp(dest.pixels[i], new Color(c.r, c.g, c.b, 1f), c.a);
 				}
 		}
+	}
+
+	/// <summary>The matrix that DrawTexture's rects are in, as left, bottom, width and height: unless a pixel matrix is loaded, -1 to 1 across the target.</summary>
+	public static class GL {
+		internal static Rect matrix = new Rect(-1f, -1f, 2f, 2f);
+		static Stack<Rect> saved = new Stack<Rect>();
+		public static void PushMatrix () { saved.Push(matrix); }
+		public static void PopMatrix () { matrix = saved.Pop(); }
+		public static void LoadPixelMatrix (float left, float right, float bottom, float top) { matrix = new Rect(left, bottom, right - left, top - bottom); }
 	}
 
 	public class AnimationClip : Object {
