@@ -132,13 +132,13 @@ public class LavaLampEditor : MonoBehaviour
 	}
 
 	public void OnGreenFusionChange ()	{
-		float actualRedFusionValue = UIProgressBar.current.value*6.0f;
-		cachedMaterial.SetFloat("_greenFusion", actualRedFusionValue);
+		float actualGreenFusionValue = UIProgressBar.current.value*6.0f;
+		cachedMaterial.SetFloat("_greenFusion", actualGreenFusionValue);
 	}
 
 	public void OnBlueFusionChange ()	{
-		float actualRedFusionValue = UIProgressBar.current.value*6.0f;
-		cachedMaterial.SetFloat("_blueFusion", actualRedFusionValue);
+		float actualBlueFusionValue = UIProgressBar.current.value*6.0f;
+		cachedMaterial.SetFloat("_blueFusion", actualBlueFusionValue);
 	}
 	
 	public void OnShaderChange ()	{
