@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Handlers for the background editor. Each one maps its NGUI slider value, from 0 to 1, onto a
@@ -27,7 +26,6 @@ public class LavaLampEditor : MonoBehaviour
 	public UISlider blueFusion;
 	
 	private Material mMat;
-	private static Dictionary<string, int> bk;
 	
 	/// <summary>
 	/// Uses sharedMaterial, so edits reach every renderer using this material rather than a

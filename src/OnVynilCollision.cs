@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 public class OnVynilCollision : MonoBehaviour
 {	
@@ -10,7 +9,6 @@ public class OnVynilCollision : MonoBehaviour
 	public AudioClip[] bambooSounds;
 	public AudioClip[] groundSounds;
 	private AudioSource[] audioSources;
-	static Dictionary<string, int> bl;
 	
 	public float MaxPitch=1.25f;
 	public float MinPitch=0.75f;
