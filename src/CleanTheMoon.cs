@@ -153,7 +153,7 @@ public class CleanTheMoon : MonoBehaviour {
 			{
 				fillTable[progress] = true;
 				removed-=cleanStep;
-				Progress.value = (float)removed / ((float)removable);
+				Progress.value = (float)removed / removable;
 				// see if it's complete
 				if( Progress.value <= 0 )
 				{

@@ -64,25 +64,22 @@ public class DisolveTexture : MonoBehaviour {
 				if (renderer == null || renderer.sharedMaterial == null || renderer.sharedMaterial.mainTexture == null || meshCollider == null)
 					return;
 				
-				//Get a reference to the Texture2D
-				Texture2D tgl = texture;
-				
 				//Get the texture coordinate and multiply it by the textures width
 				Vector2 pixelUV = hit.textureCoord;
 				
-				pixelUV.x = Mathf.Min(pixelUV.x * tgl.width, tgl.width - 1);
-				pixelUV.y = Mathf.Min(pixelUV.y * tgl.height, tgl.height - 1);
+				pixelUV.x = Mathf.Min(pixelUV.x * texture.width, texture.width - 1);
+				pixelUV.y = Mathf.Min(pixelUV.y * texture.height, texture.height - 1);
 
-				tgl.SetPixel ((int)pixelUV.x, (int)pixelUV.y, Color.black);
+				texture.SetPixel ((int)pixelUV.x, (int)pixelUV.y, Color.black);
 				
 				// fill testing
-				tgl.Apply ();
-				int id = (int)pixelUV.y * tgl.width + (int)pixelUV.x;
+				texture.Apply ();
+				int id = (int)pixelUV.y * texture.width + (int)pixelUV.x;
 				if( !fillTable[id] )
 				{
 					fillTable[id] = true;
 					removed-=cleanStep;
-					Progress.value = (float)removed / ((float)removable);
+					Progress.value = (float)removed / removable;
 				}
 			}
 		}

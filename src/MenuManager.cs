@@ -72,10 +72,9 @@ public class MenuManager : MonoBehaviour
 		/// </summary>
 		public void SecretReset()
 		{
-				int _clickNeeded=clickNeeded;
 				nPressReset++;
-				print ("Pression du bouton reset caché :" + nPressReset + "/" + _clickNeeded);
-				if (nPressReset >= _clickNeeded) {
+				print ("Pression du bouton reset caché :" + nPressReset + "/" + clickNeeded);
+				if (nPressReset >= clickNeeded) {
 						nPressReset = 0;
 						// Half pitch marks the reset; the unlock plays at normal pitch.
 						audio.pitch=0.5f;
@@ -95,10 +94,9 @@ public class MenuManager : MonoBehaviour
 		/// </summary>
 		public void SecretUnlocker()
 		{
-			int _clickNeeded=clickNeeded;
 				nPressUnlock++;
-				print ("Pression du bouton unlock caché :" + nPressUnlock + "/" + _clickNeeded);
-				if (nPressUnlock>=_clickNeeded) {
+				print ("Pression du bouton unlock caché :" + nPressUnlock + "/" + clickNeeded);
+				if (nPressUnlock>=clickNeeded) {
 						nPressUnlock = 0;
 						audio.pitch=1f;
 						audio.Play();

@@ -75,15 +75,12 @@ public static MultiplePooled instance;
 	
 	public static GameObject GetPooledObject (GameObject PooledObject)
 	{
-		GameObject G = GetPooledObectByName(PooledObject.name);
-		
-        return G;
+        return GetPooledObectByName(PooledObject.name);
 	}
 	
 	public static GameObject GetPooledObject ( GameObject PooledObject, Transform T, bool Activate = true)
 	{
-      GameObject G = GetPooledObjectByName(PooledObject.name, T, Activate);
-        return G;
+        return GetPooledObjectByName(PooledObject.name, T, Activate);
 	}
 
 	public static void AddPrefabToPool (GameObject prefab, int poolSize = 0, PoolItem.PoolType poolType = PoolItem.PoolType.Recycle) {
