@@ -69,7 +69,7 @@ public class controlFlyGame : MonoBehaviour {
 			if(ScrollGame.instance.GameIsEnd)
 			{
 				endGame=true;	
-				rigidbody2D.velocity = new Vector2(0, 0);
+				rigidbody2D.velocity = Vector2.zero;
 				rigidbody2D.gravityScale=0;				
 				rigidbody2D.collider2D.enabled = false;
 				GameManager.AddToCurrentScore(500);
@@ -107,7 +107,7 @@ public class controlFlyGame : MonoBehaviour {
 	}
 	public void dead()
 	{				 
-		 Instantiate(deadValise,transform.position,Quaternion.Euler(0,0,0));
+		 Instantiate(deadValise,transform.position,Quaternion.identity);
 		 Destroy(gameObject);
 	}
 }

@@ -33,15 +33,15 @@ public class targetBounce : MonoBehaviour {
 		// destroys itself so it runs only once.
 		if(endGame){
 			if(BounceGameManager.instance.GameIsWine){
-				Instantiate(victoryEffect, new Vector3 (transform.position.x, transform.position.y,transform.position.z-2), Quaternion.Euler (0, 0, 0));
+				Instantiate(victoryEffect, new Vector3 (transform.position.x, transform.position.y,transform.position.z-2), Quaternion.identity);
 				// Moves the censure object far off to x = 60 instead of hiding it.
-				censure.transform.position = new Vector2(60,transform.position.y+-0.3f);
+				censure.transform.position = new Vector2(60,transform.position.y-0.3f);
 				GameManager.AddToCurrentScore(500);
 				Destroy (gameObject);
 				
 			}
 		}else{
-			censure.transform.position = new Vector2(transform.position.x,transform.position.y+-0.3f);
+			censure.transform.position = new Vector2(transform.position.x,transform.position.y-0.3f);
 		}
 		
 		
