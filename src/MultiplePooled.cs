@@ -5,12 +5,12 @@ public class MultiplePooled : MonoBehaviour {
 	
 public static MultiplePooled instance;
 	
-	static Dictionary<string, PoolItem> P;
+	static Dictionary<string, PoolItem> pools;
 	
 	void Awake () {
 		if(instance != null)return;
 		instance = this;
-		P = new Dictionary<string, PoolItem>();
+		pools = new Dictionary<string, PoolItem>();
 	}
 	
 	void Start () {
@@ -28,34 +28,34 @@ public static MultiplePooled instance;
 				G.SetActive(false);
 				item.Pool.Add(G);
             }
-			P.Add(item.name, item);
+			pools.Add(item.name, item);
 		}
 	}
 
-	public static GameObject GetPooledObectByName( string name)
+	public static GameObject GetPooledObjectByName( string name)
 	{
 		GameObject G =null;
-		PoolItem P1 = P[name];
+		PoolItem pool = pools[name];
 		
-		if(P1!=null)
+		if(pool!=null)
 		{
-			for (int i = 0; i < P1.Pool.Count; i++)
+			for (int i = 0; i < pool.Pool.Count; i++)
 			{
-            	if(!P1.Pool[i].activeInHierarchy)
-                return P1.Pool[i];
+            	if(!pool.Pool[i].activeInHierarchy)
+                return pool.Pool[i];
 			}
 			
-			switch(P1.type)
+			switch(pool.type)
 			{ 
 				case PoolItem.PoolType.PoolGrow:
-					G = Instantiate(P1.GameObjectPool) as GameObject;
-					G.transform.parent=P1.transform;
-					P1.Pool.Add(G);
+					G = Instantiate(pool.GameObjectPool) as GameObject;
+					G.transform.parent=pool.transform;
+					pool.Pool.Add(G);
 					break;
 				case PoolItem.PoolType.Recycle:
-					G = P1.Pool[0];
-					P1.Pool.RemoveAt(0);
-					P1.Pool.Insert(P1.PoolSize-1,G);
+					G = pool.Pool[0];
+					pool.Pool.RemoveAt(0);
+					pool.Pool.Insert(pool.PoolSize-1,G);
 					break;
 			}
         }
@@ -63,7 +63,7 @@ public static MultiplePooled instance;
 	}
     public static GameObject GetPooledObjectByName(string name, Transform T, bool Activate = true)
 	{
-      GameObject G = GetPooledObectByName(name);
+      GameObject G = GetPooledObjectByName(name);
       if(G!=null)
       {
         G.transform.position = T.position;
@@ -75,7 +75,7 @@ public static MultiplePooled instance;
 	
 	public static GameObject GetPooledObject (GameObject PooledObject)
 	{
-        return GetPooledObectByName(PooledObject.name);
+        return GetPooledObjectByName(PooledObject.name);
 	}
 	
 	public static GameObject GetPooledObject ( GameObject PooledObject, Transform T, bool Activate = true)
