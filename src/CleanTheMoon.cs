@@ -67,7 +67,7 @@ public class CleanTheMoon : MonoBehaviour {
 		}
 		texture.Apply ();
 		// Lower difficulty gives a larger step, so fewer cleaned cells empty the progress bar;
-		// with max 5 and difficulty 2 the step is 10.
+		// with max 4 and difficulty 2 the step is 9.
 		cleanStep = startingCleanStep + GameManager.GetMaxDifficulty() - GameManager.GetDifficulty();
 		// Each newly cleaned cell subtracts cleanStep from removed, so the bar reaches zero well
 		// before every pixel is cleaned.
